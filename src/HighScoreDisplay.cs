@@ -1,0 +1,161 @@
+using UnityEngine;
+
+/// <summary>
+/// Test screen for the high-score service. Every button starts a request on the binding found in
+/// Start, and the scroll area always shows whatever that binding last returned.
+/// </summary>
+public class HighScoreDisplay : MonoBehaviour
+{
+	public GUISkin MySkin;
+	private iXHighScoreBinding hs;
+	private string stringScores;
+	private string innertext;
+	
+	public int x = 20;
+	public int y = 140;
+	public int width = 460;
+	public int height = 200;
+	
+	public int xPF = 20;
+	public int yPF = 50;
+	public int widthPF = 200;
+	public int heightPF = 20 ;
+	
+	public int xPH = 20;
+	public int yPH = 20;
+	public int widthPH = 200;
+	public int heightPH = 20 ;
+	
+	public int xRef = 20;
+    public int yRef = 100;
+	public int widthRef = 170;
+	public int heightRef = 20 ;
+	
+	public Vector2 scrollPosition = Vector2.zero;
+	
+	
+	string stringToEditEasy ="PlayerAEasy";
+	string stringToEditHard ="PlayerBHard";
+	string stringToEditTOP ="10";
+	string stringToEditScoreEasy ="100";
+	string stringToEditScoreHard ="50";
+	
+	void Awake()
+	{
+		
+	}
+	// Use this for initialization
+	void Start()
+	{
+		// Looked up once. All buttons and the score list below go through this reference on every
+		// OnGUI call.
+		hs = (iXHighScoreBinding)FindObjectOfType(typeof(iXHighScoreBinding));
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+	}
+
+	void OnGUI()
+	{
+		if(MySkin != null)
+		{
+			GUI.skin = MySkin;
+		}
+		
+		//CREATE PLAYER EASY
+		//"PlayerAEasy"
+		stringToEditEasy = GUI.TextField(new Rect((float)xPF, (float)yPF,(float)widthPF,(float)heightPF), stringToEditEasy, 25);
+		// Controls on a row are placed left to right from xPF/widthPF. With the defaults this
+		// button starts at 20+200+10 = 230.
+		if (GUI.Button(new Rect( (float)(xPF+widthPF+10), (float)yPF, 160, 20), "Create Player (easy field)")) {
+			// The coroutine runs on this MonoBehaviour, so it stops if this component is disabled
+			// or destroyed.
+			StartCoroutine(hs.postPlayerName(stringToEditEasy, "idIPhone", "lg", 1));
+		}
+		
+		//PLAYER SCORE 	EASY
+		stringToEditScoreEasy = GUI.TextField(new Rect( (float)(xPF+widthPF+10+160+10), (float)yPF,50,(float)heightPF), stringToEditScoreEasy, 25);
+		if (GUI.Button(new Rect( (float)(xPF+widthPF+10+160+10+50+10), (float)yPF, 120, 20), "Send Easy Mode")) {
+			// Mode is passed as text. "1" is used for easy and "2" for hard throughout this
+			// screen.
+			StartCoroutine(hs.postPlayerScore(stringToEditEasy, stringToEditScoreEasy, "1"));
+		}
+		
+		//PLAYER RANK  GLOBAL EASY
+		if (GUI.Button(new Rect( (float) (xPF+widthPF+10+50+120+20+180), (float)yPF, 160, 20), "Global Easy Rank")) {
+			StartCoroutine(hs.getGlobalPlayerRank(stringToEditEasy, "1"));
+		}		
+		//PLAYER RANK  ACTUAL EASY
+		if (GUI.Button(new Rect( (float) (xPF+widthPF+10+50+120+20+180+180), (float)yPF, 140, 20), "Actual Easy Rank")) {
+			StartCoroutine(hs.getActualPlayerRank(stringToEditEasy, "1"));
+		}
+		
+		
+		
+		//CREATE PLAYER HARD
+		//"PlayerBHard"
+		stringToEditHard = GUI.TextField(new Rect((float)xPH, (float)yPH,(float)widthPH,(float)heightPH), stringToEditHard, 25);
+		if (GUI.Button(new Rect( (float) (xPH+widthPH+10), (float)yPH, 160, 20), "Create Player (hard field)")) {
+			StartCoroutine(hs.postPlayerName(stringToEditHard, "idIPhone", "lg", 1));
+		}
+		//PLAYER SCORE 	HARD
+		stringToEditScoreHard = GUI.TextField(new Rect((float)(xPH+widthPH+10+160+10), (float)yPH, 50, (float)heightPH), stringToEditScoreHard, 25);
+		if (GUI.Button(new Rect((float)( xPH+widthPH+10+160+10+50+10), (float)yPH, 120, 20), "Send Hard Mode")) {
+			StartCoroutine(hs.postPlayerScore(stringToEditHard, stringToEditScoreHard, "2"));
+		}
+		
+		//PLAYER RANK  GLOBAL HARD		
+		if (GUI.Button(new Rect((float) (xPH+widthPH+10+50+120+20+180), (float)yPH, 160, 20), "Global Hard Rank")) {
+			StartCoroutine(hs.getGlobalPlayerRank(stringToEditHard, "2"));
+		}
+		//PLAYER RANK ACTUAL HARD		
+		if (GUI.Button(new Rect( (float) (xPH+widthPH+10+50+120+20+180+180), (float)yPH, 140, 20), "Actual Hard Rank")) {
+			StartCoroutine(hs.getActualPlayerRank(stringToEditHard, "2"));
+		}
+						
+		if (GUI.Button(new Rect( (float)xRef, (float)yRef, (float) widthRef, 20), "Refresh Global Easy")) {
+			// The TOPX field must hold integer text, because int.Parse throws on anything else.
+			// The limit is set before the request starts so the request reads it.
+			hs.iMaxTOP = int.Parse(stringToEditTOP);
+			StartCoroutine(hs.getGlobalTOPX("1"));
+		}
+		if (GUI.Button(new Rect( (float) xRef+widthRef+20, (float)yRef, (float) widthRef, 20), "Refesh Global Hard")) {
+			hs.iMaxTOP = int.Parse(stringToEditTOP);
+			StartCoroutine(hs.getGlobalTOPX("2"));
+		}
+		
+		GUI.Label(new Rect( (float) (xRef+widthRef+20+widthRef+20), (float)yRef, 50, 20), "TOPX =");
+		stringToEditTOP = GUI.TextField(new Rect( (float) (xRef+widthRef+20+widthRef+80), (float) yRef, 50,20), stringToEditTOP, 25);
+		
+		if (GUI.Button(new Rect( (float) xRef, (float) (yRef+25), (float) widthRef, 20), "Refesh Actual Easy")) {
+			hs.iMaxTOP = int.Parse(stringToEditTOP);
+			StartCoroutine(hs.getActualTOPX("1"));
+		}
+		if (GUI.Button(new Rect( (float) xRef+widthRef+20, (float) (yRef+25), (float) widthRef, 20), "Refesh Actual Hard")) {
+			hs.iMaxTOP = int.Parse(stringToEditTOP);
+			StartCoroutine(hs.getActualTOPX("2"));
+		}
+		
+		// Make a Scrollview Box
+		scrollPosition = GUI.BeginScrollView(new Rect(x, y, width, height), scrollPosition,new Rect(0, 0, width-20,  height*(20)));
+		
+		System.Collections.Generic.List<Score> myScoreList = new System.Collections.Generic.List<Score>();
+		// The last result is parsed again on every OnGUI call, using 5 fields per record, so the
+		// list always follows the newest response.
+		myScoreList =  HighscoreTools.getDataScoreTransform(hs.sResultPostReturn, 5);
+		
+		// The text is rebuilt from scratch each call, so the list is never appended twice.
+		innertext = string.Empty;
+		foreach(Score dg in myScoreList)
+		{
+			innertext += "\t\t" + dg.position.ToString() +"\t\t" + dg.pseudoname.ToString()+"\t\t" + dg.mode.ToString()+"\t\t" + dg.score.ToString()+"\t\t" + dg.date.ToString() +"\n";
+		}
+		// The text is regenerated on the next call, so edits typed into this area do not persist.
+		innertext =  GUI.TextArea(new Rect( 5, 5, width-20, height*(20)), innertext);
+		
+		// End the ScrollView
+		GUI.EndScrollView();
+	}
+}
