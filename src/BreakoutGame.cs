@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum BreakoutGameState { playing, won, lost, pause }
+
 public class BreakoutGame : MonoBehaviour
 {
     /// <summary>

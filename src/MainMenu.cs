@@ -100,7 +100,7 @@ public class MainMenu : MonoBehaviour
 
         _calibrateSliderValue = PlayerPrefs.GetFloat("paddleDeadZone");
 
-        if (_calibrateSliderValue < _paddleDeadLow || _calibrateSliderValue > _paddleSpeedHigh)
+        if (_calibrateSliderValue < _paddleDeadLow || _calibrateSliderValue > _paddleDeadHigh)
         {
             _calibrateSliderValue = 0;
             PlayerPrefs.SetFloat("paddleDeadZone", _calibrateSliderValue);

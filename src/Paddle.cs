@@ -41,7 +41,7 @@ public class Paddle : MonoBehaviour
         }
         if (_canSpawnBall)
         {
-            if (BreakoutGame.SP.gameState == BreakoutGameState.ready && _ballTimer <= 0.0f)
+            if (BreakoutGame.SP.gameState == BreakoutGameState.playing && _ballTimer <= 0.0f)
             {
                 for (int i = 0; i < Input.touchCount; i++)
                 {
@@ -84,12 +84,12 @@ public class Paddle : MonoBehaviour
         if (Input.GetKeyUp(KeyCode.Escape))
         {
             // only allow pause when the game is on play
-            if (BreakoutGame.SP.gameState == BreakoutGameState.ready || BreakoutGame.SP.gameState == BreakoutGameState.pause)
+            if (BreakoutGame.SP.gameState == BreakoutGameState.playing || BreakoutGame.SP.gameState == BreakoutGameState.pause)
             {
                 // toggle
                 if (BreakoutGame.SP.gameState == BreakoutGameState.pause)
                 {
-                    // Resuming goes to playing, not back to ready.
+                    // Resuming goes back to playing.
                     Time.timeScale = 1.0f;
                     BreakoutGame.SP.gameState = BreakoutGameState.playing;
                 }else{
