@@ -92,8 +92,6 @@ namespace UnityEngine
         public Renderer renderer { get { return gameObject.renderer; } }
         public AudioSource audio { get { return gameObject.audio; } }
 
-        public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-
         // This object's components of the type, then those of its children, depth first.
         public Component[] GetComponentsInChildren(Type type)
         {
