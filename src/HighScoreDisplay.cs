@@ -116,13 +116,13 @@ public class HighScoreDisplay : MonoBehaviour
 		}
 						
 		if (GUI.Button(new Rect( (float)xRef, (float)yRef, (float) widthRef, 20), "Refresh Global Easy")) {
-			// The TOPX field must hold integer text, because int.Parse throws on anything else.
+			// Text in the TOPX field that is not an integer keeps the last limit.
 			// The limit is set before the request starts so the request reads it.
-			hs.iMaxTOP = int.Parse(stringToEditTOP);
+			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getGlobalTOPX("1"));
 		}
 		if (GUI.Button(new Rect( (float) xRef+widthRef+20, (float)yRef, (float) widthRef, 20), "Refesh Global Hard")) {
-			hs.iMaxTOP = int.Parse(stringToEditTOP);
+			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getGlobalTOPX("2"));
 		}
 		
@@ -130,11 +130,11 @@ public class HighScoreDisplay : MonoBehaviour
 		stringToEditTOP = GUI.TextField(new Rect( (float) (xRef+widthRef+20+widthRef+80), (float) yRef, 50,20), stringToEditTOP, 25);
 		
 		if (GUI.Button(new Rect( (float) xRef, (float) (yRef+25), (float) widthRef, 20), "Refesh Actual Easy")) {
-			hs.iMaxTOP = int.Parse(stringToEditTOP);
+			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getActualTOPX("1"));
 		}
 		if (GUI.Button(new Rect( (float) xRef+widthRef+20, (float) (yRef+25), (float) widthRef, 20), "Refesh Actual Hard")) {
-			hs.iMaxTOP = int.Parse(stringToEditTOP);
+			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getActualTOPX("2"));
 		}
 		

@@ -365,7 +365,7 @@ public class MainMenu : MonoBehaviour
         GUI.Label(new Rect(0, 0, 300, 40), calibrateAdjust);
         GUI.Label(new Rect(0, 45, 300, 40), calibrateSlider);
         _calibrateSliderValue = GUI.HorizontalSlider(new Rect(0, 45, 300, 30), _calibrateSliderValue,
-            _paddleDeadLow, _paddleDeadHigh)*-1;
+            _paddleDeadLow, _paddleDeadHigh);
 
         if (GUI.Button(new Rect(50, 130, 200, 60), backButton))
         {

@@ -90,6 +90,6 @@ public class MeshMerger : MonoBehaviour
         meshRend.sharedMesh = mesh;               
         meshRend.bones = bones;
         
-        renderer.material = material;
+        meshRend.material = material;
     }
 }

@@ -52,6 +52,7 @@ public class Paddle : MonoBehaviour
                         _canSpawnBall = false;
 
                         BreakoutGame.SP.SpawnBall();
+                        break;
 
                     }
                 }

@@ -50,12 +50,12 @@ public class JobTests
     }
 
     [Fact]
-    public void OptionsSaveSpeedAndInvertedCalibrationOnBack()
+    public void OptionsSaveSpeedAndCalibrationOnBack()
     {
         string output = Run("frames 1;click 480 365;frames 1;click 480 300;frames 1;click 405 330;frames 1;click 480 430;frames 1;"
             + "click 480 365;frames 1;click 330 330;frames 1;click 480 430;frames 1;print");
         Assert.Contains("pref paddleSpeed float 150", output);
-        Assert.Contains("pref paddleDeadZone float 0.04", output);
+        Assert.Contains("pref paddleDeadZone float -0.04", output);
     }
 
     [Fact]
@@ -225,6 +225,13 @@ public class JobTests
         Assert.Contains("object Border [Untagged] at (0.00, 0.00, 0.00) turned (0.00, 0.00, 0.00) colour RGBA(1.000, 1.000, 1.000, 1.000) skinned: 8 vertices, 4 triangles, 2 bones", output);
         Assert.Contains("hidden", output.Split('\n').First(l => l.Contains("object BorderLeft")));
         Assert.Equal(new[] { 0, 1, 2, 0, 2, 3, 4, 5, 6, 4, 6, 7 }, Find("Border").GetComponent<SkinnedMeshRenderer>().sharedMesh.triangles);
+
+        Run(ReduxLevel1);
+        GameObject border = Find("Border");
+        ((MeshFilter)border.AddComponent(typeof(MeshFilter))).mesh = new Mesh();
+        Material material = ((MeshRenderer)border.AddComponent(typeof(MeshRenderer))).material = new Material();
+        Player.Frame();
+        Assert.Same(material, border.GetComponent<SkinnedMeshRenderer>().material);
     }
 
     [Fact]
