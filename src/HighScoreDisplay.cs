@@ -66,29 +66,29 @@ public class HighScoreDisplay : MonoBehaviour
 		
 		//CREATE PLAYER EASY
 		//"PlayerAEasy"
-		stringToEditEasy = GUI.TextField(new Rect((float)xPF, (float)yPF,(float)widthPF,(float)heightPF), stringToEditEasy, 25);
+		stringToEditEasy = GUI.TextField(new Rect(xPF, yPF,widthPF,heightPF), stringToEditEasy, 25);
 		// Controls on a row are placed left to right from xPF/widthPF. With the defaults this
 		// button starts at 20+200+10 = 230.
-		if (GUI.Button(new Rect( (float)(xPF+widthPF+10), (float)yPF, 160, 20), "Create Player (easy field)")) {
+		if (GUI.Button(new Rect(xPF+widthPF+10, yPF, 160, 20), "Create Player (easy field)")) {
 			// The coroutine runs on this MonoBehaviour, so it stops if this component is disabled
 			// or destroyed.
 			StartCoroutine(hs.postPlayerName(stringToEditEasy, "idIPhone", "lg", 1));
 		}
 		
 		//PLAYER SCORE 	EASY
-		stringToEditScoreEasy = GUI.TextField(new Rect( (float)(xPF+widthPF+10+160+10), (float)yPF,50,(float)heightPF), stringToEditScoreEasy, 25);
-		if (GUI.Button(new Rect( (float)(xPF+widthPF+10+160+10+50+10), (float)yPF, 120, 20), "Send Easy Mode")) {
+		stringToEditScoreEasy = GUI.TextField(new Rect(xPF+widthPF+10+160+10, yPF,50,heightPF), stringToEditScoreEasy, 25);
+		if (GUI.Button(new Rect(xPF+widthPF+10+160+10+50+10, yPF, 120, 20), "Send Easy Mode")) {
 			// Mode is passed as text. "1" is used for easy and "2" for hard throughout this
 			// screen.
 			StartCoroutine(hs.postPlayerScore(stringToEditEasy, stringToEditScoreEasy, "1"));
 		}
 		
 		//PLAYER RANK  GLOBAL EASY
-		if (GUI.Button(new Rect( (float) (xPF+widthPF+10+50+120+20+180), (float)yPF, 160, 20), "Global Easy Rank")) {
+		if (GUI.Button(new Rect(xPF+widthPF+10+50+120+20+180, yPF, 160, 20), "Global Easy Rank")) {
 			StartCoroutine(hs.getGlobalPlayerRank(stringToEditEasy, "1"));
 		}		
 		//PLAYER RANK  ACTUAL EASY
-		if (GUI.Button(new Rect( (float) (xPF+widthPF+10+50+120+20+180+180), (float)yPF, 140, 20), "Actual Easy Rank")) {
+		if (GUI.Button(new Rect(xPF+widthPF+10+50+120+20+180+180, yPF, 140, 20), "Actual Easy Rank")) {
 			StartCoroutine(hs.getActualPlayerRank(stringToEditEasy, "1"));
 		}
 		
@@ -96,44 +96,44 @@ public class HighScoreDisplay : MonoBehaviour
 		
 		//CREATE PLAYER HARD
 		//"PlayerBHard"
-		stringToEditHard = GUI.TextField(new Rect((float)xPH, (float)yPH,(float)widthPH,(float)heightPH), stringToEditHard, 25);
-		if (GUI.Button(new Rect( (float) (xPH+widthPH+10), (float)yPH, 160, 20), "Create Player (hard field)")) {
+		stringToEditHard = GUI.TextField(new Rect(xPH, yPH,widthPH,heightPH), stringToEditHard, 25);
+		if (GUI.Button(new Rect(xPH+widthPH+10, yPH, 160, 20), "Create Player (hard field)")) {
 			StartCoroutine(hs.postPlayerName(stringToEditHard, "idIPhone", "lg", 1));
 		}
 		//PLAYER SCORE 	HARD
-		stringToEditScoreHard = GUI.TextField(new Rect((float)(xPH+widthPH+10+160+10), (float)yPH, 50, (float)heightPH), stringToEditScoreHard, 25);
-		if (GUI.Button(new Rect((float)( xPH+widthPH+10+160+10+50+10), (float)yPH, 120, 20), "Send Hard Mode")) {
+		stringToEditScoreHard = GUI.TextField(new Rect(xPH+widthPH+10+160+10, yPH, 50, heightPH), stringToEditScoreHard, 25);
+		if (GUI.Button(new Rect(xPH+widthPH+10+160+10+50+10, yPH, 120, 20), "Send Hard Mode")) {
 			StartCoroutine(hs.postPlayerScore(stringToEditHard, stringToEditScoreHard, "2"));
 		}
 		
 		//PLAYER RANK  GLOBAL HARD		
-		if (GUI.Button(new Rect((float) (xPH+widthPH+10+50+120+20+180), (float)yPH, 160, 20), "Global Hard Rank")) {
+		if (GUI.Button(new Rect(xPH+widthPH+10+50+120+20+180, yPH, 160, 20), "Global Hard Rank")) {
 			StartCoroutine(hs.getGlobalPlayerRank(stringToEditHard, "2"));
 		}
 		//PLAYER RANK ACTUAL HARD		
-		if (GUI.Button(new Rect( (float) (xPH+widthPH+10+50+120+20+180+180), (float)yPH, 140, 20), "Actual Hard Rank")) {
+		if (GUI.Button(new Rect(xPH+widthPH+10+50+120+20+180+180, yPH, 140, 20), "Actual Hard Rank")) {
 			StartCoroutine(hs.getActualPlayerRank(stringToEditHard, "2"));
 		}
 						
-		if (GUI.Button(new Rect( (float)xRef, (float)yRef, (float) widthRef, 20), "Refresh Global Easy")) {
+		if (GUI.Button(new Rect(xRef, yRef, widthRef, 20), "Refresh Global Easy")) {
 			// Text in the TOPX field that is not an integer keeps the last limit.
 			// The limit is set before the request starts so the request reads it.
 			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getGlobalTOPX("1"));
 		}
-		if (GUI.Button(new Rect( (float) xRef+widthRef+20, (float)yRef, (float) widthRef, 20), "Refesh Global Hard")) {
+		if (GUI.Button(new Rect(xRef+widthRef+20, yRef, widthRef, 20), "Refesh Global Hard")) {
 			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getGlobalTOPX("2"));
 		}
 		
-		GUI.Label(new Rect( (float) (xRef+widthRef+20+widthRef+20), (float)yRef, 50, 20), "TOPX =");
-		stringToEditTOP = GUI.TextField(new Rect( (float) (xRef+widthRef+20+widthRef+80), (float) yRef, 50,20), stringToEditTOP, 25);
+		GUI.Label(new Rect(xRef+widthRef+20+widthRef+20, yRef, 50, 20), "TOPX =");
+		stringToEditTOP = GUI.TextField(new Rect(xRef+widthRef+20+widthRef+80, yRef, 50,20), stringToEditTOP, 25);
 		
-		if (GUI.Button(new Rect( (float) xRef, (float) (yRef+25), (float) widthRef, 20), "Refesh Actual Easy")) {
+		if (GUI.Button(new Rect(xRef, yRef+25, widthRef, 20), "Refesh Actual Easy")) {
 			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getActualTOPX("1"));
 		}
-		if (GUI.Button(new Rect( (float) xRef+widthRef+20, (float) (yRef+25), (float) widthRef, 20), "Refesh Actual Hard")) {
+		if (GUI.Button(new Rect(xRef+widthRef+20, yRef+25, widthRef, 20), "Refesh Actual Hard")) {
 			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getActualTOPX("2"));
 		}
@@ -141,10 +141,9 @@ public class HighScoreDisplay : MonoBehaviour
 		// Make a Scrollview Box
 		scrollPosition = GUI.BeginScrollView(new Rect(x, y, width, height), scrollPosition,new Rect(0, 0, width-20,  height*(20)));
 		
-		System.Collections.Generic.List<Score> myScoreList = new System.Collections.Generic.List<Score>();
 		// The last result is parsed again on every OnGUI call, using 5 fields per record, so the
 		// list always follows the newest response.
-		myScoreList =  HighscoreTools.getDataScoreTransform(hs.sResultPostReturn, 5);
+		System.Collections.Generic.List<Score> myScoreList = HighscoreTools.getDataScoreTransform(hs.sResultPostReturn, 5);
 		
 		// The text is rebuilt from scratch each call, so the list is never appended twice.
 		innertext = string.Empty;

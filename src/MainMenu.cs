@@ -35,7 +35,7 @@ public class MainMenu : MonoBehaviour
     public GUITexture levelLoading;
     public GameObject myMusic;
 
-    private MainMenu.GUIMethod currentGUIMethod;
+    private GUIMethod currentGUIMethod;
 
     private float _paddleSpeedLow = 100.0f;
     private float _paddleSpeedHigh = 300.0f;

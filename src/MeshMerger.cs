@@ -33,7 +33,7 @@ public class MeshMerger : MonoBehaviour
             // Without an assigned material, the first filter's renderer material is used for the
             // whole mesh.
             if(material == null)
-                material = ((MeshFilter)filter).gameObject.renderer.material;
+                material = filter.gameObject.renderer.material;
         }
         
         Vector3[] vertices = new Vector3[vertexCount];
@@ -71,7 +71,7 @@ public class MeshMerger : MonoBehaviour
             boneIndex++;
             
             // The originals are hidden so only the skinned copy draws.
-            MeshRenderer meshRenderer = (MeshRenderer)((MeshFilter)filter).gameObject.GetComponent(typeof(MeshRenderer));
+            MeshRenderer meshRenderer = (MeshRenderer)filter.gameObject.GetComponent(typeof(MeshRenderer));
             if(meshRenderer)
                 meshRenderer.enabled = false;
         }
