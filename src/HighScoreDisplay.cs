@@ -115,13 +115,13 @@ public class HighScoreDisplay : MonoBehaviour
 			StartCoroutine(hs.getActualPlayerRank(stringToEditHard, "2"));
 		}
 						
-		if (GUI.Button(new Rect(xRef, yRef, widthRef, 20), "Refresh Global Easy")) {
+		if (GUI.Button(new Rect(xRef, yRef, widthRef, heightRef), "Refresh Global Easy")) {
 			// Text in the TOPX field that is not an integer keeps the last limit.
 			// The limit is set before the request starts so the request reads it.
 			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getGlobalTOPX("1"));
 		}
-		if (GUI.Button(new Rect(xRef+widthRef+20, yRef, widthRef, 20), "Refesh Global Hard")) {
+		if (GUI.Button(new Rect(xRef+widthRef+20, yRef, widthRef, heightRef), "Refesh Global Hard")) {
 			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getGlobalTOPX("2"));
 		}
@@ -129,11 +129,11 @@ public class HighScoreDisplay : MonoBehaviour
 		GUI.Label(new Rect(xRef+widthRef+20+widthRef+20, yRef, 50, 20), "TOPX =");
 		stringToEditTOP = GUI.TextField(new Rect(xRef+widthRef+20+widthRef+80, yRef, 50,20), stringToEditTOP, 25);
 		
-		if (GUI.Button(new Rect(xRef, yRef+25, widthRef, 20), "Refesh Actual Easy")) {
+		if (GUI.Button(new Rect(xRef, yRef+25, widthRef, heightRef), "Refesh Actual Easy")) {
 			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getActualTOPX("1"));
 		}
-		if (GUI.Button(new Rect(xRef+widthRef+20, yRef+25, widthRef, 20), "Refesh Actual Hard")) {
+		if (GUI.Button(new Rect(xRef+widthRef+20, yRef+25, widthRef, heightRef), "Refesh Actual Hard")) {
 			if (int.TryParse(stringToEditTOP, out int top)) hs.iMaxTOP = top;
 			StartCoroutine(hs.getActualTOPX("2"));
 		}
