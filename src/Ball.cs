@@ -15,10 +15,10 @@ public class Ball : MonoBehaviour
     {
         _myTransform = transform;
         // Random.Range with ints excludes the upper bound, so x is 20 to 24.
-        int tempInt = Random.Range(20, 25);
+        int startX = Random.Range(20, 25);
         // A start speed of about 28 to 31 is below minVelocity, so the first Update lifts it to
         // 45. For example, (20,0,20) has a magnitude of 28.3.
-        rigidbody.velocity = new Vector3(tempInt, 0, 20); // I need this to start as soon as scene loads
+        rigidbody.velocity = new Vector3(startX, 0, 20); // I need this to start as soon as scene loads
     }
 
     void FixedUpdate()

@@ -10,10 +10,10 @@ public class BallGeneric : MonoBehaviour
     void Awake()
     {
         _myTransform = transform;
-        int tempInt = Random.Range(20, 25);
+        int startX = Random.Range(20, 25);
         // An integer x of 20 to 24 with z = 20 gives a speed near 28 to 31, which Update lifts to
         // minVelocity.
-        rigidbody.velocity = new Vector3(tempInt, 0, 20); // I need this to start as soon as scene loads
+        rigidbody.velocity = new Vector3(startX, 0, 20); // I need this to start as soon as scene loads
     }
 
     void FixedUpdate()

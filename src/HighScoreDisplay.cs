@@ -147,9 +147,9 @@ public class HighScoreDisplay : MonoBehaviour
 		
 		// The text is rebuilt from scratch each call, so the list is never appended twice.
 		innertext = string.Empty;
-		foreach(Score dg in myScoreList)
+		foreach(Score entry in myScoreList)
 		{
-			innertext += "\t\t" + dg.position.ToString() +"\t\t" + dg.pseudoname.ToString()+"\t\t" + dg.mode.ToString()+"\t\t" + dg.score.ToString()+"\t\t" + dg.date.ToString() +"\n";
+			innertext += "\t\t" + entry.position.ToString() +"\t\t" + entry.pseudoname.ToString()+"\t\t" + entry.mode.ToString()+"\t\t" + entry.score.ToString()+"\t\t" + entry.date.ToString() +"\n";
 		}
 		// The text is regenerated on the next call, so edits typed into this area do not persist.
 		innertext =  GUI.TextArea(new Rect( 5, 5, width-20, height*(20)), innertext);

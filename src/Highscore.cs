@@ -48,21 +48,21 @@ public class HighscoreTools
 		int nbelements =  elements.Length/nbcolumn;
 		
 		List<Score> myScoreList = new List<Score>();
-		Score dg;
+		Score entry;
 		
 		for(int i=0; i<nbelements;i++){
 			
 			// Each record is laid out as position;name;score;date;mode. Position and score must
 			// parse as integers.
-			dg.position = int.Parse(elements[0+(i*nbcolumn)]);
-			dg.pseudoname = elements[1+(i*nbcolumn)];
-			dg.score = int.Parse(elements[2+(i*nbcolumn)]);
-			dg.date = elements[3+(i*nbcolumn)];
-			dg.mode = elements[4+(i*nbcolumn)];
+			entry.position = int.Parse(elements[0+(i*nbcolumn)]);
+			entry.pseudoname = elements[1+(i*nbcolumn)];
+			entry.score = int.Parse(elements[2+(i*nbcolumn)]);
+			entry.date = elements[3+(i*nbcolumn)];
+			entry.mode = elements[4+(i*nbcolumn)];
 			
-			// Score is a struct, so Add stores a copy and reusing dg does not change earlier
+			// Score is a struct, so Add stores a copy and reusing entry does not change earlier
 			// entries.
-			myScoreList.Add(dg);
+			myScoreList.Add(entry);
 			
 		}
 		return myScoreList;
